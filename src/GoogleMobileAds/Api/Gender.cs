@@ -1,0 +1,15 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Specifies a user's gender.
+    /// </summary>
+    public enum Gender
+    {
+        /// <summary>
+        /// Zero is the default, so an unset gender reads as Unknown.
+        /// </summary>
+        Unknown = 0,
+        Male = 1,
+        Female = 2,
+    }
+}

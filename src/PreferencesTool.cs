@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PreferencesTool : MonoBehaviour
+{
+	/// <summary>
+	/// Slider callback; the value is stored as given, without clamping.
+	/// </summary>
+	public void SetGameSound(float val)
+	{
+		PlayerPrefs.SetFloat("SoundVolume", val);
+	}
+}
