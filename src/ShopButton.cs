@@ -152,7 +152,7 @@ public class ShopButton : Shop
 		if (buyLimit > 0)
 		{
 			int num = 0;
-			GameObject[] towers = TowersStore.Towers;
+			GameObject[] towers = TowersStore.Towers.ToArray();
 			foreach (GameObject gameObject in towers)
 			{
 				if (gameObject.name.Replace("(Clone)", string.Empty) == good.name)

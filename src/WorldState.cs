@@ -52,7 +52,7 @@ public class WorldState
     /// </summary>
     [XmlArrayAttribute("Tower"),XmlArrayItemAttribute("TowerObject")]
     public List<Tower> towers = new List<Tower>();
-	[XmlArrayItemAttribute("BaseHP")]
+	[XmlElementAttribute("BaseHP")]
 	public float BaseHP;
     [XmlArrayAttribute("Shop"),XmlArrayItemAttribute("ShopTower")]
     public List<Tower> shopTowers = new List<Tower>();
