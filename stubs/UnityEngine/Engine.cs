@@ -20,6 +20,7 @@ namespace StandIn
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
         static readonly HashSet<string> reported = new HashSet<string>();
         static int pendingLevel = -1;
+        static bool loading;
 
         /// <summary>Exceptions that scripts threw from engine callbacks; each is also printed once.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
@@ -48,8 +49,17 @@ namespace StandIn
             coroutines.Clear();
             Physics.pairs.Clear();
             Application.loadedLevel = level;
-            levels[level]();
+            // As a scene loads, its scripts wake once every object of it is there.
+            loading = true;
+            try { levels[level](); }
+            finally { loading = false; }
+            foreach (var g in objects.ToList())
+                foreach (var mb in g.components.OfType<MonoBehaviour>().ToList())
+                    if (!mb.awoken && !mb.destroyed && g.activeInHierarchy) Awaken(mb);
         }
+
+        /// <summary>The application quits: Unity writes the PlayerPrefs.</summary>
+        public static void Quit() => PlayerPrefs.Save();
 
         internal static void RequestLevel(int level) => pendingLevel = level;
 
@@ -104,6 +114,7 @@ namespace StandIn
 
         internal static void Awaken(MonoBehaviour mb)
         {
+            if (loading) return;
             if (!mb.awoken)
             {
                 mb.awoken = true;
