@@ -89,6 +89,9 @@ public class AnimationController : MonoBehaviour {
         // An event with no matching set clears playing to null.
         playing = GetAnimSetByEvent(ev);
         if(playing != null) {
+            animation.clip = playing.clip;
+            animation.Play();
+            _nextAnimTime = Time.time + playing.waitTime * Time.timeScale;
         }
     }
 
@@ -97,7 +100,7 @@ public class AnimationController : MonoBehaviour {
         // An event with no matching set clears lastPlayed to null.
         lastPlayed = GetAnimSetByEvent(ev);
         if(lastPlayed != null) {
-
+            animation.Stop();
         }
     }
     

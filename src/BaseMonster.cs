@@ -232,9 +232,8 @@ public class BaseMonster : Unit {
         // Only a kill by something else pays a random prize in the range prizeMin to prizeMax;
         // dying from its own hit pays nothing and plays no death effects.
         if ( player != null && killer != gameObject ) {
-			// The prize goes to SetBalance, which overwrites rather than adds, and it is always
-			// experience whatever prizeCurrency says.
-			player.SendMessage( "SetBalance", new Message( gameObject, new Sum( UnityEngine.Random.Range( prizeMin, prizeMax ), Currency.Experience ) ), SendMessageOptions.DontRequireReceiver );
+			// The prize goes to SetBalance, which adds it to the balance of prizeCurrency.
+			player.SendMessage( "SetBalance", new Message( gameObject, new Sum( UnityEngine.Random.Range( prizeMin, prizeMax ), prizeCurrency ) ), SendMessageOptions.DontRequireReceiver );
 			
 			foreach (GameObject tower in TowersStore.Towers) {
 				tower.SendMessage( "DieBackMessage", new Message (gameObject, true), SendMessageOptions.DontRequireReceiver );

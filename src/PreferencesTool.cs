@@ -7,6 +7,6 @@ public class PreferencesTool : MonoBehaviour
 	/// </summary>
 	public void SetGameSound(float val)
 	{
-		PlayerPrefs.SetFloat("SoundVolume", val);
+		PlayerPrefs.SetFloat("VolumeSound", val);
 	}
 }

@@ -126,9 +126,8 @@ public class RayCaster : MonoBehaviour
 		{
 			float num = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
 			Debug.Log($"{prevTwoPointsDistance} - {num} = {prevTwoPointsDistance - num}");
-			// The current field of view is added to the pinch delta before CameraZoom adds it
-			// again.
-			CameraZoom(Camera.main.fieldOfView + prevTwoPointsDistance - num);
+			// Fingers moving apart give a negative delta, which narrows the view and zooms in.
+			CameraZoom(prevTwoPointsDistance - num);
 			prevTwoPointsDistance = num;
 		}
 	}

@@ -46,6 +46,8 @@ public class StoreManager : MonoBehaviour {
 	}
 	
 	public void onCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded) {
+		// A new wallet reads the store again, so the Player sees the new balance.
+		GameObject.Find("Player").GetComponent<Player>().InitBalance(new Sum(balance, Currency.Nanometal));
 	}
 
 	public void onMarketPurchase(PurchasableVirtualItem pvi, string payload, Dictionary<string, string> extra) {

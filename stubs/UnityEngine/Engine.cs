@@ -37,10 +37,14 @@ namespace StandIn
             Gizmos.lines.Clear();
             Application.persistentDataPath = dataPath;
             Application.loadedLevel = -1;
+            Application.systemLanguage = SystemLanguage.English;
             PlayerPrefs.Forget();
         }
 
         public static void RegisterLevel(int level, Action builder) => levels[level] = builder;
+
+        /// <summary>The language of the device the game runs on.</summary>
+        public static SystemLanguage systemLanguage { set { Application.systemLanguage = value; } }
 
         /// <summary>Loads a level at once, as the engine does for the first scene.</summary>
         public static void LoadLevel(int level)

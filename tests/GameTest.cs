@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Source.Scripts.HelpTools;
+using Soomla.Store;
+using StandIn;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>Each test starts as a fresh launch of the game, with its data in a folder of its own.</summary>
+public abstract class GameTest
+{
+    protected const float Frame = 1f / 30;
+
+    protected GameTest()
+    {
+        Engine.Reset(Path.Combine(Path.GetTempPath(), "td-tests", Guid.NewGuid().ToString("N")));
+        TowersStore.Towers.Clear();
+        CreepsStore.Creeps.Clear();
+        BoostsStore.boosts.Clear();
+        Const.GroundArray = new bool[Const.Length, Const.Width];
+        typeof(StoreManager).GetField("isInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        StoreEvents.OnSoomlaStoreInitialized = delegate { };
+        StoreEvents.OnCurrencyBalanceChanged = delegate { };
+        StoreEvents.OnMarketPurchase = delegate { };
+        Scenes.Register();
+    }
+
+    protected static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++) Engine.Frame(Frame);
+    }
+
+    protected static void Seconds(float seconds) => Frames((int)Math.Round(seconds * 30));
+
+    /// <summary>The game scene; with tutorialDone the spawner starts at once and no dialog shows.</summary>
+    protected static void LoadGame(bool tutorialDone = false)
+    {
+        if (tutorialDone) PlayerPrefs.SetInt("Tutorial", 1);
+        Engine.LoadLevel(Scenes.Game);
+        Frames(1);
+    }
+
+    protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    protected static Player Player => Find<Player>("Player");
+    protected static float Experience => Player.GetBalance(Currency.Experience);
+    protected static GameObject Prefab(string name) => Find<ShopStore>("GameManager").towers.Concat(Find<ShopStore>("GameManager").boosts).First(g => g.name == name);
+
+    protected static T Field<T>(object target, string name)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (f != null) return (T)f.GetValue(target);
+        }
+        throw new ArgumentException(name);
+    }
+
+    /// <summary>A copy of a shop blank placed on a cell, as a drop from the shop does.</summary>
+    protected static GameObject PlaceOn(GameObject prefab, int x, int y)
+    {
+        var go = (GameObject)UnityEngine.Object.Instantiate(prefab, PositionTools.PositionToWorld(new Position2(x, y), 0), Quaternion.identity);
+        go.SendMessage("Place");
+        return go;
+    }
+
+    protected static Vector3 ScreenOf(int x, int y) => PretendPlayer.ScreenOf(new Position2(x, y));
+
+    /// <summary>A player's tap with the mouse: down one frame, up the next.</summary>
+    protected static void Tap(Vector3 screen)
+    {
+        HostInput.MouseDown(screen);
+        Frames(1);
+        HostInput.MouseUp(screen);
+        Frames(1);
+    }
+
+    /// <summary>A drag from a shop button onto a cell, as its EventTrigger passes it on.</summary>
+    protected static void Drag(ShopButton button, int x, int y, Action whileOver = null)
+    {
+        EventSystem.current.currentSelectedGameObject = button.gameObject;
+        HostInput.MouseDown(new Vector3(100, 20, 0));
+        button.OnControlDown();
+        button.OnControlMove();
+        Frames(1);
+        HostInput.MouseMove(ScreenOf(x, y));
+        button.OnControlMove();
+        Frames(1);
+        whileOver?.Invoke();
+        HostInput.MouseUp(ScreenOf(x, y));
+        button.OnControlUp();
+        EventSystem.current.currentSelectedGameObject = null;
+        Frames(1);
+    }
+
+    protected static GameObject[] Active(string poolName) =>
+        GameObject.Find(poolName).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
+}
