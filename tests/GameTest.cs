@@ -97,3 +97,34 @@ public abstract class GameTest
     protected static GameObject[] Active(string poolName) =>
         GameObject.Find(poolName).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
 }
+
+/// <summary>Tower blanks of the kinds the example's scene does not carry, built as its gun is.</summary>
+public static class TestTowers
+{
+    public static readonly UnitTags[] Creeps = { UnitTags.Monster, UnitTags.FlyMonster, UnitTags.Boss };
+
+    public static T Blank<T>(string name, float radius, params UnitTags[] targets) where T : BaseTower
+    {
+        var go = Scenes.Make(name, Scenes.Hidden(name + "Blanks", null).transform);
+        go.tag = UnitTags.Tower.ToString();
+        go.AddComponent<SphereCollider>();
+        go.AddComponent<ShopItem>();
+        var tower = go.AddComponent<T>();
+        tower.viewRadius = radius;
+        tower.rotateSpeed = 5;
+        tower.targetTags = targets.Length > 0 ? targets : Creeps;
+        var view = Scenes.Make("View", go.transform);
+        view.AddComponent<TowerView>();
+        Scenes.Make("Head", view.transform);
+        Scenes.Make("Body", view.transform);
+        return tower;
+    }
+
+    public static B Bullets<B>(BulletTower tower) where B : Bullet
+    {
+        tower.bulletPool = Scenes.Make("Bullets", tower.transform).AddComponent<Pool>();
+        tower.bulletPool.sample = Scenes.Make("Bullet", tower.bulletPool.transform);
+        tower.bulletPool.count = 2;
+        return tower.bulletPool.sample.AddComponent<B>();
+    }
+}
