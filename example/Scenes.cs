@@ -48,13 +48,14 @@ public static class Scenes
     /// <summary>A UI button as the shop scripts expect it: Button, Image, EventTrigger and a price label.</summary>
     public static T Button<T>(string name, Transform parent, GameObject good) where T : ShopButton
     {
-        var go = Make(name, parent);
+        var go = Hidden(name, parent);
         go.AddComponent<Button>();
         go.AddComponent<Image>();
         go.AddComponent<EventTrigger>();
         var button = go.AddComponent<T>();
         button.good = good;
         button.texts = new[] { Label(name + "Price", go.transform) };
+        go.SetActive(true);
         return button;
     }
 
