@@ -357,7 +357,7 @@ public static class Scenes
         t.targetBoost_1 = Hidden("targetBoost_1", p); t.targetBoost_2 = Hidden("targetBoost_2", p); t.targetBoost_3 = Hidden("targetBoost_3", p);
         t.targetGun_2 = Hidden("targetGun_2", p); t.targetGun_3 = Hidden("targetGun_3", p); t.targetGun_4 = Hidden("targetGun_4", p);
         t.infoPanel = Hidden("infoPanel", p);
-        var score = Label("textScore", t.finishGamePanel.transform).gameObject;
+        var score = Label("textScore", p).gameObject;
         score.AddComponent<Vocabulary>().text = new string[0];
         t.textScore = score;
     }

@@ -319,16 +319,16 @@ public class SaveLoad : MonoBehaviour {
 		// BoostSaved is passed as a Tower.
 		RestoreTower(bs, tempGO);
 
-		// The saved remaining time is turned back into an absolute time based on the current
-		// Time.time.
-		if (bs.remainTime != 0)
-			tempGO.GetComponent<Boost>().deathTime = Time.time + bs.remainTime;
-
 		if(created)
         {
 			tempGO.GetComponent<BaseTower>().playStartVisualization = false;
             tempGO.SendMessage("Place",SendMessageOptions.DontRequireReceiver);
         }
+
+		// The saved remaining time is turned back into an absolute time based on the current
+		// Time.time, after Place, which starts a full lifeTime.
+		if (bs.remainTime != 0)
+			tempGO.GetComponent<Boost>().deathTime = Time.time + bs.remainTime;
 	}
 
     private void RestoreBoostButton(BoostButtonSaved bbtns, GameObject go)
