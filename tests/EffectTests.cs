@@ -1,0 +1,176 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EffectTests : GameTest
+{
+    static GameObject Creep()
+    {
+        GameObject.Find("Spawn").SendMessage("SendNextWave");
+        Frames(1);
+        return Active("FatmanPool").Single();
+    }
+
+    [Fact]
+    public void AToxicBombPoisonsAndSlowsWhatIsInRangeAndEndsAfterItsLifeTime()
+    {
+        LoadGame();
+        var creep = Creep().GetComponent<BaseMonster>();
+        creep.health = 100;
+        PlaceOn(Prefab("ToxicBomb"), 2, 4);
+
+        Seconds(2);
+        Assert.True(creep.health < 100);
+        Assert.Equal(0.7f, creep.moveSpeed, 3);
+
+        Seconds(7);
+        Assert.Empty(Assets.Source.Scripts.HelpTools.BoostsStore.boosts);
+        Assert.Null(GameObject.Find("ToxicBomb(Clone)"));
+    }
+
+    [Fact]
+    public void NanoBotsBuffTheTowersInRangeUntilTheyEnd()
+    {
+        LoadGame();
+        var gun = PlaceOn(Prefab("GunTower"), 5, 2).GetComponent<BaseTower>();
+        var nano = TestTowers.Blank<NanoBots>("NanoBots", 1, UnitTags.Tower);
+        nano.attackPowerUpPercent = 50;
+        nano.intervalPowerUpPercent = 100;
+        nano.lifeTime = 3;
+        PlaceOn(nano.gameObject, 5, 3);
+
+        Seconds(1.5f);
+        Assert.Equal((3f, 0.5f), (gun.attackPower, gun.attackInterval));
+        Seconds(2);
+        Assert.Equal((2f, 1f), (gun.attackPower, gun.attackInterval));
+    }
+
+    [Fact]
+    public void ATankShotHitsEveryTargetOnceByPercentAndIsGone()
+    {
+        LoadGame();
+        var creep = Creep().GetComponent<BaseMonster>();
+        creep.health = 200;
+        creep.SendMessage("Place");
+        var tank = TestTowers.Blank<TankShot>("TankShot", 2);
+        tank.gameObject.AddComponent<AudioSource>();
+        tank.gameObject.AddComponent<AudioController>();
+        tank.attackPower = 10;
+        tank.extraTags = new[] { UnitTags.Boss };
+        PlaceOn(tank.gameObject, 1, 4);
+
+        Seconds(2);
+
+        Assert.Equal(180f, creep.health);
+        Assert.Null(GameObject.Find("TankShot(Clone)"));
+    }
+
+    [Fact]
+    public void AnAudioControllerPlaysItsQueueInTurnAndCountsWhatPlayed()
+    {
+        LoadGame();
+        var gun = PlaceOn(Prefab("GunTower"), 5, 2);
+        var sound = gun.GetComponent<AudioController>();
+        Frames(1);
+        Assert.Equal("gun_place", gun.GetComponent<AudioSource>().clip.name);
+
+        sound.AddToQueue(AudioEvent.OnUpgrade);
+        sound.AddToQueue(AudioEvent.OnUpgrade, false);
+        Assert.Single(sound.playQueue);
+        Seconds(0.5f);
+        Assert.True(sound.CheckForPlaying(AudioEvent.OnUpgrade));
+        Assert.Equal("gun_upgrade", gun.GetComponent<AudioSource>().clip.name);
+        Seconds(0.5f);
+        Assert.Equal((1, 1), (sound.GetPlayedCount(AudioEvent.OnPlace), sound.GetPlayedCount(AudioEvent.OnUpgrade)));
+    }
+
+    [Fact]
+    public void TheMusicMovesThroughItsPlaylistAndFadesToTheBossAndBack()
+    {
+        PlayerPrefs.SetFloat("VolumeMusic", 1);
+        LoadGame();
+        var music = Find<AudioManager>("Music");
+        Assert.Equal("battle_1", music.Audio.clip.name);
+        Seconds(60.5f);
+        Assert.Equal("battle_2", music.Audio.clip.name);
+
+        music.SendMessage("BossInScene");
+        Seconds(0.5f);
+        Assert.True(music.Audio.volume < 1);
+        Seconds(3);
+        Assert.Equal(("boss", 1f), (music.Audio.clip.name, music.Audio.volume));
+
+        music.SendMessage("BossOutScene");
+        Seconds(3);
+        Assert.Equal("battle_1", music.Audio.clip.name);
+    }
+
+    [Fact]
+    public void TheMenuMusicStartsAgainWhenItEnds()
+    {
+        Engine(Scenes.Menu);
+        var audio = Find<AudioMainMenu>("MenuMusic").Audio;
+        Seconds(90.5f);
+        Assert.True(audio.isPlaying);
+        Assert.Equal("menu_theme", audio.clip.name);
+    }
+
+    static void Engine(int level) { StandIn.Engine.LoadLevel(level); Frames(1); }
+
+    [Fact]
+    public void AnFXControllerShowsEachQueuedEffectForItsWaitAndCountsIt()
+    {
+        LoadGame();
+        var go = new GameObject("Effects");
+        go.SetActive(false);
+        var flash = new GameObject("Flash").AddComponent<ParticleSystem>();
+        flash.transform.parent = go.transform;
+        flash.duration = 0.5f;
+        var fx = go.AddComponent<FXController>();
+        fx.fxList = new[] { new FXSet(FXEvents.OnAttack, flash) };
+        go.SetActive(true);
+        Assert.False(flash.gameObject.activeSelf);
+
+        fx.AddToQueue(FXEvents.OnAttack);
+        Frames(1);
+        Assert.True(flash.gameObject.activeSelf && fx.CheckForPlaying(FXEvents.OnAttack));
+        Seconds(0.6f);
+        Assert.False(flash.gameObject.activeSelf);
+        Assert.True(fx.GetEverPlayed(FXEvents.OnAttack));
+    }
+
+    [Fact]
+    public void AnAnimationControllerPlaysTheSetsClipAndCountsDownToTheNext()
+    {
+        LoadGame();
+        var go = new GameObject("Animated");
+        var animation = go.AddComponent<Animation>();
+        var set = go.AddComponent<AnimationSet>();
+        set.ev = AnimationEvent.onAttack;
+        set.clip = new AnimationClip { name = "attack", length = 1 };
+        set.waitTime = 1;
+        var controller = go.AddComponent<AnimationController>();
+        controller.animation = animation;
+        controller.animations = new[] { set };
+
+        controller.PlayEvent(AnimationEvent.onAttack);
+        Assert.True(animation.isPlaying);
+        Seconds(0.5f);
+        Assert.Equal(0.5f, controller.timeRestToNextAnim, 1);
+
+        controller.StopEvent(AnimationEvent.onAttack);
+        Assert.False(animation.isPlaying);
+        Assert.True(controller.CheckForLastPlayed(AnimationEvent.onAttack));
+    }
+
+    [Fact]
+    public void BunkerLightsTurnOnceASecondInOppositeWays()
+    {
+        LoadGame();
+        var one = new GameObject("Light1").AddComponent<BunkerLight_anim_01>();
+        var two = new GameObject("Light2").AddComponent<BunkerLight_anim_02>();
+        Seconds(0.25f);
+        Assert.Equal(1f, one.transform.forward.y, 1);
+        Assert.Equal(-1f, two.transform.forward.y, 1);
+    }
+}
