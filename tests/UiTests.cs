@@ -45,6 +45,11 @@ public class UiTests : GameTest
         menu.Switch(pause);
         Assert.True(pause.activeSelf);
 
+        var gunButton = Find<BuyAndPlaceButton>("GunButton");
+        gunButton.OnControlDown();
+        gunButton.OnControlUp();
+        Assert.True(GameObject.Find("Shop").transform.Find("GunInfo").gameObject.activeSelf);
+
         var targets = new List<GameObject> { new GameObject("A"), new GameObject("B"), null };
         var array = new GameObject("Array").AddComponent<ShowHideArray>();
         array.targets = targets;
