@@ -13,14 +13,14 @@ public class WaveTests : GameTest
         Frames(1);
 
         var creep = Active("FatmanPool").Single();
-        Assert.Equal(new Position2(0, 4).X, PositionTools.WorldToPosition(creep.transform.position).X);
+        Assert.Equal(PositionTools.PositionToWorld(new Position2(0, 4), 0), creep.transform.position);
         Assert.Equal(1, PlayerPrefs.GetInt("WaveNumber"));
-        Assert.Equal(1, CreepsStore.Creeps.Count);
+        Assert.Single(CreepsStore.Creeps);
 
         Seconds(25);
         var baseTower = Find<Base>("Base");
         Assert.True(baseTower.health < 20);
-        Assert.Equal(20 - (20 - baseTower.health), baseTower.level + 0f);
+        Assert.Equal(baseTower.health, baseTower.level);
     }
 
     [Fact]
