@@ -384,7 +384,7 @@ namespace UnityEngine
     {
         public AnimationClip clip;
         public AnimationClip[] clips = new AnimationClip[0];
-        string playingName, queued;
+        string playingName;
         float endTime;
 
         public bool isPlaying => IsPlaying(playingName);
@@ -401,7 +401,8 @@ namespace UnityEngine
             return true;
         }
 
-        public void PlayQueued(string animation) { queued = animation; }
+        /// <summary>What plays after the current clip; nothing moves, so nothing follows here.</summary>
+        public void PlayQueued(string animation) { }
         public void Stop() { playingName = null; }
     }
 
