@@ -5,13 +5,6 @@ using Xunit;
 
 public class CombatTests : GameTest
 {
-    static BaseMonster FirstCreep()
-    {
-        GameObject.Find("Spawn").SendMessage("SendNextWave");
-        Frames(1);
-        return Active("FatmanPool").Single().GetComponent<BaseMonster>();
-    }
-
     [Fact]
     public void APlacedTowerPicksUpACreepInRangeKillsItAndThePlayerIsPaid()
     {

@@ -4,18 +4,11 @@ using Xunit;
 
 public class EffectTests : GameTest
 {
-    static GameObject Creep()
-    {
-        GameObject.Find("Spawn").SendMessage("SendNextWave");
-        Frames(1);
-        return Active("FatmanPool").Single();
-    }
-
     [Fact]
     public void AToxicBombPoisonsAndSlowsWhatIsInRangeAndEndsAfterItsLifeTime()
     {
         LoadGame();
-        var creep = Creep().GetComponent<BaseMonster>();
+        var creep = FirstCreep();
         creep.health = 100;
         PlaceOn(Prefab("ToxicBomb"), 2, 4);
 
@@ -49,7 +42,7 @@ public class EffectTests : GameTest
     public void ATankShotHitsEveryTargetOnceByPercentAndIsGone()
     {
         LoadGame();
-        var creep = Creep().GetComponent<BaseMonster>();
+        var creep = FirstCreep();
         creep.health = 200;
         creep.SendMessage("Place");
         var tank = TestTowers.Blank<TankShot>("TankShot", 2);

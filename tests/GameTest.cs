@@ -94,6 +94,14 @@ public abstract class GameTest
         Frames(1);
     }
 
+    /// <summary>The spawner sends the next wave; its first creep, out of the Fatman pool.</summary>
+    protected static BaseMonster FirstCreep()
+    {
+        GameObject.Find("Spawn").SendMessage("SendNextWave");
+        Frames(1);
+        return Active("FatmanPool").Single().GetComponent<BaseMonster>();
+    }
+
     protected static GameObject[] Active(string poolName) =>
         GameObject.Find(poolName).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
 }

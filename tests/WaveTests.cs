@@ -9,10 +9,7 @@ public class WaveTests : GameTest
     public void AWavesCreepsComeOutAtTheStartCellWalkThePathAndHurtTheBase()
     {
         LoadGame();
-        GameObject.Find("Spawn").SendMessage("SendNextWave");
-        Frames(1);
-
-        var creep = Active("FatmanPool").Single();
+        var creep = FirstCreep().gameObject;
         Assert.Equal(PositionTools.PositionToWorld(new Position2(0, 4), 0), creep.transform.position);
         Assert.Equal(1, PlayerPrefs.GetInt("WaveNumber"));
         Assert.Single(CreepsStore.Creeps);
@@ -64,9 +61,8 @@ public class WaveTests : GameTest
     public void APlacedTowerReroutesTheCreepsAroundItsCell()
     {
         LoadGame();
-        GameObject.Find("Spawn").SendMessage("SendNextWave");
-        Seconds(1);
-        var creep = Active("FatmanPool").Single().GetComponent<BaseMonster>();
+        var creep = FirstCreep();
+        Frames(29);
         Assert.Contains(PositionTools.PositionToWorld(new Position2(6, 4), 0), Field<System.Collections.Generic.List<Vector3>>(creep, "_path"));
 
         PlaceOn(Prefab("GunTower"), 6, 4);
