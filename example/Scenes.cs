@@ -74,13 +74,7 @@ public static class Scenes
         menuAudio.Audio = camera.GetComponent<AudioSource>();
         menuAudio.MainMenuClip = Clip("menu_theme", 90);
 
-        var settings = Make("Settings");
-        var pref = settings.AddComponent<SetSystemPref>();
-        pref.VolumeMusic = Make("VolumeMusic", settings.transform).AddComponent<Slider>();
-        pref.VolumeSound = Make("VolumeSound", settings.transform).AddComponent<Slider>();
-        pref.VolumeMusic.onValueChanged.AddListener(control.SetVolumeMusic);
-        pref.VolumeSound.onValueChanged.AddListener(control.SetVolumeSound);
-        settings.AddComponent<PreferencesTool>();
+        Settings(control);
 
         var start = Make("StartButton").AddComponent<Button>();
         start.onClick.AddListener(control.startGame);
@@ -90,6 +84,18 @@ public static class Scenes
         social.AddComponent<Social>();
 
         Make("EventSystem").AddComponent<EventSystem>();
+    }
+
+    /// <summary>SetSystemPref with its volume sliders, wired to the scene's MenuControl, and PreferencesTool.</summary>
+    static void Settings(MenuControl control)
+    {
+        var settings = Make("Settings");
+        var pref = settings.AddComponent<SetSystemPref>();
+        pref.VolumeMusic = Make("VolumeMusic", settings.transform).AddComponent<Slider>();
+        pref.VolumeSound = Make("VolumeSound", settings.transform).AddComponent<Slider>();
+        pref.VolumeMusic.onValueChanged.AddListener(control.SetVolumeMusic);
+        pref.VolumeSound.onValueChanged.AddListener(control.SetVolumeSound);
+        settings.AddComponent<PreferencesTool>();
     }
 
     static GameObject MainCamera(Vector3 position)
@@ -138,7 +144,7 @@ public static class Scenes
 
         var music = Make("Music");
         var musicManager = music.AddComponent<AudioManager>();
-        musicManager.Audio = music.AddComponent<AudioSource>();
+        musicManager.Audio = camera.GetComponent<AudioSource>();
         musicManager.BackgroungMusic = new List<AudioClip> { Clip("battle_1", 60), Clip("battle_2", 45) };
         musicManager.BossClip = Clip("boss", 40);
 
@@ -165,7 +171,9 @@ public static class Scenes
         BuildTutorial();
 
         var ui = Make("UI");
-        ui.AddComponent<MenuControl>().PauseMenuPanel = Hidden("PausePanel", ui.transform);
+        var menuControl = ui.AddComponent<MenuControl>();
+        menuControl.PauseMenuPanel = Hidden("PausePanel", ui.transform);
+        Settings(menuControl);
         var waveLabel = Label("WaveReadout", ui.transform, "Wave {0}");
         waveLabel.gameObject.AddComponent<DisplayWave>();
         var balanceLabel = Label("BalanceReadout", ui.transform);

@@ -41,6 +41,10 @@ public class MenuTests : GameTest
 
         LoadGame(tutorialDone: true);
         Assert.Equal(0.8f, PlayerPrefs.GetFloat("VolumeMusic"));
+        var battle = Find<AudioManager>("Music").Audio;
+        Assert.Equal((0.8f, true, "battle_1"), (battle.volume, battle.isPlaying, battle.clip.name));
+        Find<SetSystemPref>("Settings").VolumeMusic.value = 0.2f;
+        Assert.Equal(0.2f, battle.volume);
         Camera.main.GetComponent<ShotAudio>().TouchSound();
         Assert.Equal(0.7f, Camera.main.GetComponent<ShotAudio>().AudioUi.volume);
         PlaceOn(Prefab("GunTower"), 3, 3);

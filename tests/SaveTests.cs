@@ -45,7 +45,7 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void DefeatShowsTheScoreThenResetsTheWavesAndGrantsTheBonus()
+    public void DefeatShowsTheScoreThenResetsTheWavesGrantsTheBonusAndTheNewGameRuns()
     {
         LoadGame(tutorialDone: true);
         Find<SaveLoad>("GameManager").SaveGame();
@@ -65,6 +65,9 @@ public class SaveTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Tutorial"));
         Assert.False(File.Exists(Find<SaveLoad>("GameManager").ws_Path));
         Assert.Equal(10f + 90, Experience);
+        Seconds(5);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Active("FatmanPool")[0].transform.position.x > 1);
     }
 
     [Fact]
