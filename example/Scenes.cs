@@ -110,6 +110,9 @@ public static class Scenes
 
     public static void BuildGame()
     {
+        // The project's physics setting: rays pass the towers' and the Base's range triggers by.
+        Physics.queriesHitTriggers = false;
+
         // Blanks that the scripts copy, as prefab assets are: never awake themselves.
         var prefabs = Hidden("Prefabs", null).transform;
 
@@ -267,9 +270,10 @@ public static class Scenes
         tower.bulletPool.sample.AddComponent<OneShotBullet>();
         tower.bulletPool.count = 3;
 
-        // The tap target of the tower: its menu, over the panel with the upgrade and sell buttons.
+        // The tap target of the tower: its menu, over the panel with the upgrade and sell buttons; a flat
+        // box on the tower's own cell at the ground, so that a ray aimed at the cell meets it there.
         var menu = Make("Menu", gun.transform);
-        menu.AddComponent<BoxCollider>().size = new Vector3(1, 8, 1);
+        menu.AddComponent<BoxCollider>().size = new Vector3(1, 0.2f, 1);
         var panel = Make("MenuPanel", menu.transform);
         panel.AddComponent<TowerMenuPosition>().tower = gun;
         var showHide = menu.AddComponent<ShowHideWithProjector>();

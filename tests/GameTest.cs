@@ -76,7 +76,7 @@ public abstract class GameTest
         Frames(1);
     }
 
-    /// <summary>A drag from a shop button onto a cell, as its EventTrigger passes it on.</summary>
+    /// <summary>A drag from a shop button onto a cell, as its EventTrigger passes it on; the button stays selected through the release.</summary>
     protected static void Drag(ShopButton button, int x, int y, Action whileOver = null)
     {
         EventSystem.current.currentSelectedGameObject = button.gameObject;
@@ -90,8 +90,8 @@ public abstract class GameTest
         whileOver?.Invoke();
         HostInput.MouseUp(ScreenOf(x, y));
         button.OnControlUp();
-        EventSystem.current.currentSelectedGameObject = null;
         Frames(1);
+        EventSystem.current.currentSelectedGameObject = null;
     }
 
     /// <summary>The spawner sends the next wave; its first creep, out of the Fatman pool.</summary>

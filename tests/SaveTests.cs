@@ -13,6 +13,7 @@ public class SaveTests : GameTest
         Player.SendMessage("SetBalance", new Message(null, new Sum(100, Currency.Experience)));
         Drag(Find<BuyAndPlaceButton>("GunButton"), 6, 2);
         var tower = TowersStore.Towers[0];
+        Tap(ScreenOf(6, 2));
         tower.transform.Find("Menu").Find("MenuPanel").Find("Upgrade").GetComponent<UpgradeButton>().OnControlUp();
         Drag(Find<BuyAndHoldButton>("ToxicButton"), 2, 6);
         Seconds(3);

@@ -7,13 +7,13 @@ using Xunit;
 public class ShopTests : GameTest
 {
     [Fact]
-    public void DraggingTheGunOntoAFreeCellShowsTheRangeAndTheGridThenPlacesIt()
+    public void DraggingTheGunOntoAFreeCellShowsTheRangeAndTheGridThenPlacesItButNotOnATakenCell()
     {
         LoadGame(tutorialDone: true);
         var projector = Find<Projector>("AttackField");
         bool green = false, gridShown = false;
 
-        Drag(Find<BuyAndPlaceButton>("GunButton"), 6, 2, () =>
+        Drag(Find<BuyAndPlaceButton>("GunButton"), 4, 1, () =>
         {
             green = projector.material.color == Color.green && projector.orthoGraphicSize == 2.5f;
             gridShown = Camera.main.GetComponent<gridOverlay>().showMain;
@@ -21,10 +21,15 @@ public class ShopTests : GameTest
 
         Assert.True(green && gridShown);
         Assert.False(Camera.main.GetComponent<gridOverlay>().showMain);
-        Assert.True(Const.GroundArray[6, 2]);
+        Assert.True(Const.GroundArray[4, 1]);
         Assert.Single(TowersStore.Towers);
         Assert.Equal(40f, Experience);
         Assert.Equal(50f, TowersStore.Towers[0].GetComponent<ShopItem>().cost);
+
+        Player.SendMessage("SetBalance", new Message(null, new Sum(100, Currency.Experience)));
+        Drag(Find<BuyAndPlaceButton>("GunButton"), 4, 1);
+        Assert.Single(TowersStore.Towers);
+        Assert.Equal(140f, Experience);
     }
 
     [Fact]
@@ -67,16 +72,16 @@ public class ShopTests : GameTest
     public void ATapOnATowerShowsItsMenuWithTheRangeAndItsButtonsUpgradeAndSell()
     {
         LoadGame(tutorialDone: true);
-        Drag(Find<BuyAndPlaceButton>("GunButton"), 6, 2);
+        Drag(Find<BuyAndPlaceButton>("GunButton"), 3, 4);
         var tower = TowersStore.Towers[0].GetComponent<BaseTower>();
         Seconds(1);
 
-        Tap(ScreenOf(6, 2));
+        Tap(ScreenOf(3, 4));
 
         var panel = tower.transform.Find("Menu").Find("MenuPanel");
         Assert.True(panel.gameObject.activeSelf);
         Assert.Equal(tower.transform.position, GameObject.Find("AttackField").transform.position);
-        Assert.Equal(ScreenOf(6, 2).x, panel.position.x, 2);
+        Assert.Equal(ScreenOf(3, 4).x, panel.position.x, 2);
 
         panel.Find("Upgrade").GetComponent<UpgradeButton>().OnControlUp();
         Assert.Equal((2, 2.4f, 70f, 20f), (tower.level, tower.attackPower, tower.GetComponent<ShopItem>().cost, Experience));
@@ -86,7 +91,7 @@ public class ShopTests : GameTest
         Assert.Equal(55f, Experience);
         Assert.Null(GameObject.Find("GunTower(Clone)"));
         Assert.Empty(TowersStore.Towers);
-        Assert.False(Const.GroundArray[6, 2]);
+        Assert.False(Const.GroundArray[3, 4]);
     }
 
     [Fact]

@@ -34,6 +34,7 @@ namespace StandIn
             Time.Reset();
             HostInput.Reset();
             Physics.pairs.Clear();
+            Physics.queriesHitTriggers = true;
             Gizmos.lines.Clear();
             Application.persistentDataPath = dataPath;
             Application.loadedLevel = -1;

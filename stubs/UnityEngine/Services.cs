@@ -200,6 +200,9 @@ namespace UnityEngine
         static List<Collider> Colliders() =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
 
+        /// <summary>Whether rays meet trigger colliders: a project setting, on by default.</summary>
+        public static bool queriesHitTriggers = true;
+
         /// <summary>The nearest collider that the ray meets; a ray that starts inside a collider misses it.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 
@@ -207,7 +210,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float best = maxDistance;
-            foreach (var c in Colliders())
+            foreach (var c in Colliders().Where(c => queriesHitTriggers || !c.isTrigger))
             {
                 float t = Hit(c, ray);
                 if (t >= 0 && t <= best)
