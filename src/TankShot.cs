@@ -27,8 +27,8 @@ public class TankShot : Boost {
                     // Setting _splashed first keeps the damage from being applied twice before
                     // destruction takes effect.
                     _splashed = true;
-                    for (int i = 0; i < _targets.Count; i++) {
-                        DoDamage(_targets[i]);
+                    foreach (GameObject target in _targets.ToArray()) {
+                        DoDamage(target);
                     }
                     SelfDestroy(gameObject);
                 }
@@ -64,7 +64,7 @@ public class TankShot : Boost {
     }
 
     /// <summary>
-    /// Deaths are not tracked, because the list is used only within the single frame of the splash.
+    /// Deaths are not tracked, because the splash passes over targets that fail validation.
     /// </summary>
     protected override void DieBackMessage(Message msg) {
         //Ignore

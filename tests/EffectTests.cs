@@ -39,22 +39,33 @@ public class EffectTests : GameTest
     }
 
     [Fact]
-    public void ATankShotHitsEveryTargetOnceByPercentAndIsGone()
+    public void ATankShotHitsEveryLiveTargetOnceByPercentEvenAfterOneDiedAndIsGone()
     {
         LoadGame();
-        var creep = FirstCreep();
-        creep.health = 200;
-        creep.SendMessage("Place");
+        var creeps = GameObject.Find("FatmanPool").transform.Cast<Transform>().Take(3).Select(t => t.GetComponent<BaseMonster>()).ToArray();
+        for (int i = 0; i < creeps.Length; i++)
+        {
+            creeps[i].health = 200;
+            creeps[i].gameObject.SetActive(true);
+            creeps[i].transform.position = new Vector3(1.5f, 0, 3.5f + i);
+            creeps[i].SendMessage("Place");
+        }
         var tank = TestTowers.Blank<TankShot>("TankShot", 2);
         tank.gameObject.AddComponent<AudioSource>();
-        tank.gameObject.AddComponent<AudioController>();
+        var sound = tank.gameObject.AddComponent<AudioController>();
+        sound.events = new[] { AudioEvent.OnAttack };
+        sound.clips = new[] { Scenes.Clip("tank_shot", 1) };
+        sound.waitSecs = new[] { 1f };
         tank.attackPower = 10;
         tank.extraTags = new[] { UnitTags.Boss };
-        PlaceOn(tank.gameObject, 1, 4);
+        var shot = PlaceOn(tank.gameObject, 1, 4).GetComponent<TankShot>();
 
+        Frames(2);
+        var first = Field<System.Collections.Generic.List<GameObject>>(shot, "_targets")[0].GetComponent<BaseMonster>();
+        first.SendMessage("SetDamage", new Message(null, new Damage(1000, FXEvents.OnDamage)));
         Seconds(2);
 
-        Assert.Equal(180f, creep.health);
+        Assert.All(creeps.Where(c => c != first), c => Assert.Equal(180f, c.health));
         Assert.Null(GameObject.Find("TankShot(Clone)"));
     }
 
