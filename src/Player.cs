@@ -27,6 +27,7 @@ public class Player : MonoBehaviour
 	public void Start ()
 	{
         nanometal = new Wallet( 0, Currency.Nanometal );
+        balancePanel.SendMessage( "UpdateValue", SendMessageOptions.DontRequireReceiver );
 	}
 
     private void SaveBalance()
@@ -101,6 +102,7 @@ public class Player : MonoBehaviour
         } else if( sum.currency == Currency.Nanometal ) {
             nanometal = new Wallet( sum.value, Currency.Nanometal );
         }
+        balancePanel.SendMessage( "UpdateValue", SendMessageOptions.DontRequireReceiver );
     }
 
     public float GetBalance( Currency currency ) {

@@ -70,9 +70,11 @@ public class EconomyTests : GameTest
         Assert.True(SoomlaStore.CompleteMarketPurchase("NM_15_PACK"));
         Assert.Equal(20f, Player.GetBalance(Currency.Nanometal));
         Assert.Equal(20, store.getNanometalBalance());
+        Assert.Equal("Nano.: 20", Find<UnityEngine.UI.Text>("NanometalLabel").text);
 
         LoadGame();
         Assert.Equal(20f, Player.GetBalance(Currency.Nanometal));
+        Assert.Equal("Nano.: 20", Find<UnityEngine.UI.Text>("NanometalLabel").text);
     }
 
     [Fact]
