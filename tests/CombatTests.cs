@@ -123,14 +123,7 @@ public class CombatTests : GameTest
         gun.attackPower = 1;
         gun.bulletRadius = 2;
         TestTowers.Bullets<SplashBullet>(gun).gameObject.AddComponent<SphereCollider>();
-        var creeps = GameObject.Find("FatmanPool").transform.Cast<Transform>().Take(2).Select(t => t.GetComponent<BaseMonster>()).ToArray();
-        foreach (var c in creeps)
-        {
-            c.health = 10;
-            c.gameObject.SetActive(true);
-            c.transform.position = new Vector3(4.5f, 0, 4.5f + System.Array.IndexOf(creeps, c));
-            c.SendMessage("Place");
-        }
+        var creeps = PooledCreeps(2, 10, new Vector3(4.5f, 0, 4.5f));
 
         PlaceOn(gun.gameObject, 3, 4);
         Seconds(2);

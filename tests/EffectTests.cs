@@ -42,14 +42,7 @@ public class EffectTests : GameTest
     public void ATankShotHitsEveryLiveTargetOnceByPercentEvenAfterOneDiedAndIsGone()
     {
         LoadGame();
-        var creeps = GameObject.Find("FatmanPool").transform.Cast<Transform>().Take(3).Select(t => t.GetComponent<BaseMonster>()).ToArray();
-        for (int i = 0; i < creeps.Length; i++)
-        {
-            creeps[i].health = 200;
-            creeps[i].gameObject.SetActive(true);
-            creeps[i].transform.position = new Vector3(1.5f, 0, 3.5f + i);
-            creeps[i].SendMessage("Place");
-        }
+        var creeps = PooledCreeps(3, 200, new Vector3(1.5f, 0, 3.5f));
         var tank = TestTowers.Blank<TankShot>("TankShot", 2);
         tank.gameObject.AddComponent<AudioSource>();
         var sound = tank.gameObject.AddComponent<AudioController>();

@@ -102,6 +102,20 @@ public abstract class GameTest
         return Active("FatmanPool").Single().GetComponent<BaseMonster>();
     }
 
+    /// <summary>Creeps out of the Fatman pool with the given health, placed one cell apart in z from the first point.</summary>
+    protected static BaseMonster[] PooledCreeps(int count, float health, Vector3 first)
+    {
+        var creeps = GameObject.Find("FatmanPool").transform.Cast<Transform>().Take(count).Select(t => t.GetComponent<BaseMonster>()).ToArray();
+        for (int i = 0; i < creeps.Length; i++)
+        {
+            creeps[i].health = health;
+            creeps[i].gameObject.SetActive(true);
+            creeps[i].transform.position = first + new Vector3(0, 0, i);
+            creeps[i].SendMessage("Place");
+        }
+        return creeps;
+    }
+
     protected static GameObject[] Active(string poolName) =>
         GameObject.Find(poolName).transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
 }
