@@ -115,11 +115,12 @@ public class BaseTower : Unit {
 
     /// <summary>
     /// msg.data is a percentage of the current base power. For example, 20 at power 50 adds 0.2 *
-    /// 50 = 10, giving 60, which becomes the new base.
+    /// 50 = 10, giving 60 as the new base; an active support gain stays on top of it.
     /// </summary>
     protected virtual void LevelUp(Message msg) {
-        attackPower += (float)msg.data * 0.01f * GetTrueAttackPower();
-        _baseAttackPower = attackPower;
+        float gain = (float)msg.data * 0.01f * GetTrueAttackPower();
+        attackPower += gain;
+        _baseAttackPower += gain;
         level += 1;
         SetViewByLevel(level);
         audCont.AddToQueue(AudioEvent.OnUpgrade);
@@ -130,8 +131,9 @@ public class BaseTower : Unit {
     /// equal data does not return to the exact earlier power.
     /// </summary>
     protected virtual void LevelDown(Message msg) {
-        attackPower -= (float)msg.data * 0.01f * GetTrueAttackPower();
-        _baseAttackPower = attackPower;
+        float loss = (float)msg.data * 0.01f * GetTrueAttackPower();
+        attackPower -= loss;
+        _baseAttackPower -= loss;
         level -= 1;
         SetViewByLevel(level);
     }

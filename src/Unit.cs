@@ -57,14 +57,14 @@ public class Unit : MonoBehaviour
     }
 		
 	/// <summary>
-	/// Action starts once the place sound is absent, done or unplayable, and the same for the
-	/// effect.
+	/// Action starts at once without the start visualization; else once the place sound is absent,
+	/// done or unplayable, and the same for the effect.
 	/// </summary>
 	protected virtual bool CheckToStartAction()
 	{
         if(playStartVisualization == false || audCont == null || !audCont.CanBePlayed( AudioEvent.OnPlace ) || audCont.GetEverPlayed( AudioEvent.OnPlace ) )
         {
-            if( fxCont == null || !fxCont.CanBePlayed(FXEvents.OnPlace) || fxCont.GetEverPlayed(FXEvents.OnPlace))
+            if( playStartVisualization == false || fxCont == null || !fxCont.CanBePlayed(FXEvents.OnPlace) || fxCont.GetEverPlayed(FXEvents.OnPlace))
             {
                 startAction = true; 
                 return true;

@@ -173,10 +173,30 @@ public class CombatTests : GameTest
         Assert.Equal(3f, gun.attackPower);
         Assert.Equal(0.5f, gun.attackInterval);
 
+        gun.SendMessage("LevelUp", new Message(null, 20f));
+        Assert.Equal(3.4f, gun.attackPower, 3);
+
         Object.Destroy(powerTower);
         Frames(1);
-        Assert.Equal(2f, gun.attackPower);
+        Assert.Equal(2.4f, gun.attackPower, 3);
+        Assert.Equal(2.4f, gun.GetTrueAttackPower(), 3);
         Assert.Equal(0.5f, gun.attackInterval);
         Assert.False(Const.GroundArray[5, 3]);
+    }
+
+    [Fact]
+    public void ATowerPlacedWithoutItsStartVisualizationActsAtOnceThoughItHasAPlaceEffect()
+    {
+        LoadGame();
+        var blank = Prefab("GunTower");
+        blank.GetComponent<BaseTower>().playStartVisualization = false;
+        var view = blank.transform.Find("View");
+        var flash = Scenes.Make("Flash", view).AddComponent<ParticleSystem>();
+        view.gameObject.AddComponent<FXController>().fxList = new[] { new FXSet(FXEvents.OnPlace, flash) };
+
+        var gun = PlaceOn(blank, 3, 3).GetComponent<BaseTower>();
+        Frames(2);
+
+        Assert.True(gun.isActive);
     }
 }
