@@ -56,10 +56,13 @@ public class BuyAndHoldButton : BuyAndPlaceButton
         if (!shopItem.locked && _draged)
         {
             // Only a successful placement starts the cooldown; a failed drop lets the base refund
-            // and stay unlocked.
+            // and stay unlocked. Once locked the base clears nothing, so the placed copy and its
+            // cell are let go here.
             if (CheckAndPlace(goodInstance, _posGoodInstance) && goodInstance != null)
             {
                 Lock();
+                _posGoodInstance = null;
+                goodInstance = null;
             }
         }
         base.OnControlUp();

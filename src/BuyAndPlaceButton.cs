@@ -66,7 +66,9 @@ public class BuyAndPlaceButton: ShopButton
             if (!_draged)
             {
                 // The invoice is emitted once per drag; goodInstance exists only after the invoice
-                // is accepted, so until then moves do nothing more.
+                // is accepted, so until then moves do nothing more. The last cell of an earlier
+                // drag is forgotten.
+                positionGO = null;
                 EmitInvoice(shopItem, shopItem.actualPrice.value, shopItem.actualPrice.currency, InvoiceType.Buy);
                 _draged = true;
             }
@@ -173,7 +175,7 @@ public class BuyAndPlaceButton: ShopButton
         }
         Position2 position = PositionTools.WorldToPosition(pos);
         // Only cells with 0 < X < 15 and 0 <= Y < 9 move the copy; outside them the last valid
-        // cell is returned unchanged.
+        // cell of this drag is returned unchanged, or null before there is one.
         if (position.X < 15 && position.Y < 9 && position.Y >= 0 && position.X > 0)
         {
             positionGO = position;

@@ -7,7 +7,7 @@ public class BuyAndReplaceButton : ShopButton
 {
     public GameObject replaceObject;
 
-    public virtual void OnControlUp()
+    public override void OnControlUp()
     {
         // Buys on every release with the current price; acceptance decides what happens.
         EmitInvoice(shopItem, shopItem.actualPrice.value, shopItem.actualPrice.currency, InvoiceType.Buy);

@@ -66,6 +66,14 @@ public class ShopTests : GameTest
         Seconds(10);
         Assert.False(button.locked);
         Assert.Empty(BoostsStore.boosts);
+
+        button.lockTime = 2;
+        Drag(button, 4, 4);
+        Seconds(3);
+        Prefab("ToxicBomb").GetComponent<ShopItem>().expPriceValue = 100;
+        Drag(button, 5, 5);
+        Assert.Equal(PositionTools.PositionToWorld(new Position2(4, 4), 0), BoostsStore.boosts.Single().transform.position);
+        Assert.False(button.locked);
     }
 
     [Fact]
@@ -103,7 +111,7 @@ public class ShopTests : GameTest
         button.replaceObject = structure;
         Frames(1);
 
-        button.OnControlUp();
+        ((ShopButton)button).OnControlUp();
         Frames(1);
 
         Assert.Null(GameObject.Find("Structure(Clone)"));
