@@ -113,11 +113,9 @@ public class AudioController : MonoBehaviour {
     void PlayQueueHandling(){
         if(Time.time >= _nextTrackTime) {
             // Once the wait has passed, the finished track becomes lastPlayed and is counted,
-            // unless it is the empty Null placeholder.
-            _lastPlayed = _playing;
-
-
-            if(!(lastPlayed == null || lastPlayed.ev == AudioEvent.Null)) {
+            // unless it is the empty Null placeholder, which leaves lastPlayed as it was.
+            if(!(_playing == null || _playing.ev == AudioEvent.Null)) {
+                _lastPlayed = _playing;
                 EnlargePlayCount(lastPlayed.ev);
             }
 

@@ -116,6 +116,7 @@ public class FXController : MonoBehaviour
 			{
 				playing.fx.Play(playChildren);
 			}
+			_nextFXTime = Time.time + playing.waitSec * Time.timeScale;
 		}
 	}
 
@@ -262,7 +263,7 @@ public class FXController : MonoBehaviour
 	{
 		lastInQueue = null;
 		playing = null;
-		lastInQueue = null;
+		lastPlayed = null;
 		_queue.Clear();
 		FXSet[] array = fxList;
 		foreach (FXSet fXSet in array)

@@ -79,6 +79,7 @@ public class EffectTests : GameTest
         Assert.Equal("gun_upgrade", gun.GetComponent<AudioSource>().clip.name);
         Seconds(0.5f);
         Assert.Equal((1, 1), (sound.GetPlayedCount(AudioEvent.OnPlace), sound.GetPlayedCount(AudioEvent.OnUpgrade)));
+        Assert.True(sound.CheckForLastPlayed(AudioEvent.OnUpgrade));
     }
 
     [Fact]
@@ -134,6 +135,13 @@ public class EffectTests : GameTest
         Seconds(0.6f);
         Assert.False(flash.gameObject.activeSelf);
         Assert.True(fx.GetEverPlayed(FXEvents.OnAttack));
+
+        fx.PlayEventAtPosition(FXEvents.OnAttack, new Vector3(2, 0, 3));
+        Frames(1);
+        Assert.True(flash.gameObject.activeSelf && fx.CheckForPlaying(FXEvents.OnAttack));
+        Assert.Equal(new Vector3(2, 0, 3), flash.transform.position);
+        Seconds(0.6f);
+        Assert.False(flash.gameObject.activeSelf);
     }
 
     [Fact]
