@@ -159,7 +159,8 @@ public class CamController : MonoBehaviour
 			}
 			if (Input.touches[0].phase == TouchPhase.Ended)
 			{
-				if (!cameraMoved)
+				// The last finger up after a pinch is no tap either.
+				if (!cameraMoved && !cameraZoomed)
 				{
 					shotAudio.TouchSound();
 					castedObject = GetCastedObject(Input.touches[0].position);
@@ -244,9 +245,9 @@ public class CamController : MonoBehaviour
 		{
 			num = minField;
 		}
-		// On zoom-out, a camera already at or past the pan range for the current field snaps back
-		// to its default position.
-		if (delta > 0f && (Mathf.Abs(Camera.main.gameObject.transform.position.x - camDefaultPos.x) >= (maxField - Camera.main.fieldOfView) / 2f || Mathf.Abs(Camera.main.gameObject.transform.position.z - camDefaultPos.z) >= (maxField - Camera.main.fieldOfView) / 2f))
+		// On zoom-out, a camera at or past the pan range for the new field snaps back to its
+		// default position.
+		if (delta > 0f && (Mathf.Abs(Camera.main.gameObject.transform.position.x - camDefaultPos.x) >= (maxField - num) / 2f || Mathf.Abs(Camera.main.gameObject.transform.position.z - camDefaultPos.z) >= (maxField - num) / 2f / Camera.main.aspect))
 		{
 			Camera.main.transform.position = camDefaultPos;
 		}

@@ -22,7 +22,7 @@ public class TooltipFader : MonoBehaviour
 			color.a = Mathf.Lerp(FadePanel.color.a, 0, Time.deltaTime * speed);
 			FadePanel.color = color;
 
-			if (FadePanel.color.a < 1)
+			if (FadePanel.color.a < 0.01f)
 			{
 				activeFade = false;
 				FadePanel.gameObject.SetActive (activeFade);
@@ -35,7 +35,7 @@ public class TooltipFader : MonoBehaviour
 		FadePanel.gameObject.SetActive (true);
 		activeFade  = true;
 		color       =  FadePanel.color;
-		color.a     = 100;
+		color.a     = 1;
 		FadePanel.color = color;
 	}
 }

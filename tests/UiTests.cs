@@ -85,8 +85,11 @@ public class UiTests : GameTest
 
         fader.openTooltip();
         Assert.True(fader.FadePanel.gameObject.activeSelf);
-        Assert.Equal(100f, fader.FadePanel.color.a);
-        Seconds(6);
+        Assert.Equal(1f, fader.FadePanel.color.a);
+        Seconds(1);
+        Assert.True(fader.FadePanel.gameObject.activeSelf);
+        Assert.InRange(fader.FadePanel.color.a, 0.1f, 0.9f);
+        Seconds(5);
         Assert.False(fader.FadePanel.gameObject.activeSelf);
     }
 
@@ -135,16 +138,23 @@ public class UiTests : GameTest
         Assert.True(camera.transform.position.x - start.x < 1);
 
         var tower = PlaceOn(Prefab("GunTower"), 6, 2);
+        var panel = tower.transform.Find("Menu").Find("MenuPanel").gameObject;
         Frames(1);
+        HostInput.touchSupported = true;
+        HostInput.Touches(Finger(0, 500), Finger(1, 700));
+        Frames(1);
+        HostInput.Touches(Finger(0, 495), Finger(1, 705));
+        Frames(1);
+        Assert.True(camera.fieldOfView < 58);
+        HostInput.Touches(new Touch { fingerId = 1, position = ScreenOf(6, 2), phase = TouchPhase.Ended });
+        Frames(1);
+        Assert.False(panel.activeSelf);
+
         HostInput.Scroll(5);
         Frames(1);
-        Assert.Equal(60f, camera.fieldOfView);
-        Assert.NotEqual(start, camera.transform.position);
-        HostInput.Scroll(5);
-        Frames(1);
-        Assert.Equal(start, camera.transform.position);
+        Assert.Equal((60f, start), (camera.fieldOfView, camera.transform.position));
         Tap(ScreenOf(6, 2));
-        Assert.True(tower.transform.Find("Menu").Find("MenuPanel").gameObject.activeSelf);
+        Assert.True(panel.activeSelf);
     }
 
     [Fact]
