@@ -254,7 +254,8 @@ public class SaveLoad : MonoBehaviour {
 	}
 
     /// <summary>
-    /// With no tempGO, a copy of the matching shop blank is created at the saved position.
+    /// With no tempGO, a copy of the matching shop blank is created at the saved position; with no
+    /// such blank nothing is restored.
     /// </summary>
     private void RestoreTower(Tower tower, GameObject tempGO = null, bool mute = true)
     {
@@ -262,6 +263,7 @@ public class SaveLoad : MonoBehaviour {
 		
 		if(tempGO == null)
         {
+            if (GetBlankByName(shopStore.towers, tower.name) == null) return;
             tempGO = (GameObject) Instantiate(GetBlankByName(shopStore.towers, tower.name), tower.position, Quaternion.identity);
 			created = true;
 		}
@@ -312,6 +314,7 @@ public class SaveLoad : MonoBehaviour {
 
         if (tempGO == null)
         {
+            if (GetBlankByName(shopStore.boosts, bs.name) == null) return;
             tempGO = (GameObject) Instantiate(GetBlankByName(shopStore.boosts, bs.name), bs.position, Quaternion.identity);
             created = true;
         }
@@ -333,6 +336,7 @@ public class SaveLoad : MonoBehaviour {
 
     private void RestoreBoostButton(BoostButtonSaved bbtns, GameObject go)
     {
+        if (go == null) return;
         var blank = go.GetComponent<BuyAndHoldButton>();
 
         blank.locked = bbtns.locked;
@@ -349,6 +353,7 @@ public class SaveLoad : MonoBehaviour {
 
     private void RestoreSkillButton(SkillButtonSaved sbtns, GameObject go)
     {
+        if (go == null) return;
         var blank = go.GetComponent<BuySkillButton>();
         if (sbtns.buyCount != 0)
             blank.buyCount = sbtns.buyCount;
@@ -356,14 +361,14 @@ public class SaveLoad : MonoBehaviour {
 
 
 	/// <summary>
-	/// If no blank has the name, a new empty GameObject is returned instead of null.
+	/// If no blank has the name, null is returned, and the saved entry is skipped.
 	/// </summary>
 	private GameObject GetBlankByName(GameObject[] blanks, string name)
 	{
 	
 		foreach (GameObject go in blanks)
 			if(go.name == name)	return go;
-		return new GameObject();
+		return null;
 	}
 
     public void Start()

@@ -18,6 +18,7 @@ public class SaveTests : GameTest
         Drag(Find<BuyAndHoldButton>("ToxicButton"), 2, 6);
         Seconds(3);
         Find<BuySkillButton>("PowerSkillButton").OnControlUp();
+        PlaceOn(TestTowers.Blank<Structure>("Structure", 0).gameObject, 8, 6);
         Find<SaveLoad>("GameManager").SaveGame();
 
         LoadGame(tutorialDone: true);
