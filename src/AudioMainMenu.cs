@@ -7,8 +7,8 @@ public class AudioMainMenu : MonoBehaviour
 
 	void Start ()
 	{
-		// A key that was never saved reads as 0.
-		Audio.volume = PlayerPrefs.GetFloat("VolumeMusic");
+		// A key that was never saved reads as 0.5, the default that SetSystemPref shows.
+		Audio.volume = PlayerPrefs.GetFloat("VolumeMusic", 0.5f);
 	}
 
 	void Update ()

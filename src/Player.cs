@@ -51,8 +51,8 @@ public class Player : MonoBehaviour
         {
             if( inv.price <= experience.balance )
             {
-                // SetBalance overwrites the balance rather than adding to it, so the value passed
-                // is negative price, not the remainder.
+                // SetBalance adds the sum to the balance, so the value passed is the negative
+                // price.
                 SetBalance(new Message(msg.sender, new Sum(-inv.price,Currency.Experience)));
                 inv.accepted = true;
             }
@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// Received by SendMessage. The sum replaces the balance, and a wallet that is still null is
+    /// Received by SendMessage. The sum is added to the balance, and a wallet that is still null is
     /// skipped without being created.
     /// </summary>
     private void SetBalance( Message msg )
