@@ -49,7 +49,9 @@ public class Ads : MonoBehaviour
 	void HandleInterstitialClosing(object sender, EventArgs args)
 	{
 		MonoBehaviour.print("HandleInterstitialClosing event received");
-		// Requesting the next ad as this one closes keeps one loading for the next pause.
+		// Requesting the next ad as this one closes keeps one loading for the next pause; the
+		// closed one is released.
+		interstitial.Destroy();
 		RequestInterstitial();
 	}
 

@@ -53,10 +53,11 @@ public class AnimationController : MonoBehaviour {
         playing = null;
         lastPlayed = null;
         lastInQueue = null;
-        // Every entry in animations must be non-null here, because this loop, unlike the lookup,
-        // does not skip nulls.
+        // Empty slots are skipped, as the lookup skips them.
         foreach(AnimationSet set in animations) {
-            set.playedCout = 0;
+            if(set != null) {
+                set.playedCout = 0;
+            }
         }
     }
 

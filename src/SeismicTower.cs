@@ -48,9 +48,9 @@ public class SeismicTower : BaseTower
 			else
 			{
                 // Starts the attack animation when no more than 1 second is left before the next
-                // audio track. The clip name check stops it from restarting while it is already
+                // audio track. The playing check stops it from restarting while it is already
                 // playing.
-                if (audCont.timeRestToNextTrack <= 1 && _body.animation.clip.name != "tower_seism_attack")
+                if (audCont.timeRestToNextTrack <= 1 && !_body.animation.IsPlaying("tower_seism_attack"))
                 {
                     _body.animation.Play("tower_seism_attack", AnimationPlayMode.Mix);
                     _body.animation.PlayQueued("tower_seism_idle");

@@ -26,7 +26,7 @@ public class Serializator
 		
 		XmlSerializer ser = new XmlSerializer(typeof(WorldState), extraTypes);
 		// FileMode.Open throws if the file is missing, so callers check that it exists first.
-		FileStream fs = new FileStream(datapath, FileMode.Open);
+		using FileStream fs = new FileStream(datapath, FileMode.Open);
 		WorldState world = (WorldState)ser.Deserialize(fs);
 		fs.Close ();
 		return world;

@@ -45,9 +45,8 @@ public class UpgradeButton : ShopButton
             }
         }
 
-        // Affordability is checked against the balance in actualPrice's currency, which is
-        // Nanometal while the item is locked.
-        if (cost > playerSrc.GetBalance(shopItem.actualPrice.currency))
+        // Affordability is checked against the balance in the upgrade price's currency.
+        if (cost > playerSrc.GetBalance(shopItem.upPrice.currency))
         {
             thisButton.image.color = thisButton.colors.disabledColor;
             if (extraButtons.Length > 0)

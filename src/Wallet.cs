@@ -45,7 +45,7 @@ public class Wallet
 			if(_currency == Currency.Nanometal)
 			{
 				// The store works in whole units, so the amount is truncated to int before it is
-				// sent.
+				// sent, and the cache keeps the same whole amount.
 				if(value > 0)
 				{
 					sm.giveNanometals((int)value);
@@ -56,7 +56,7 @@ public class Wallet
 					
 				}
 				
-				_balance += value;
+				_balance += (int)value;
 			}
 			else
 				_balance += value;
