@@ -57,10 +57,10 @@ public class CamController : MonoBehaviour
 		// centre the pan limits are measured from.
 		maxField = Camera.main.fieldOfView;
 		camDefaultPos = Camera.main.transform.position;
-		edges.top = new Vector2((float)Camera.main.pixelWidth / 2f, Camera.main.pixelHeight);
-		edges.right = new Vector2(Camera.main.pixelWidth, (float)Camera.main.pixelHeight / 2f);
-		edges.bottom = new Vector2((float)Camera.main.pixelWidth / 2f, 0f);
-		edges.left = new Vector2(0f, (float)Camera.main.pixelHeight / 2f);
+		edges.top = new Vector2(Camera.main.pixelWidth / 2f, Camera.main.pixelHeight);
+		edges.right = new Vector2(Camera.main.pixelWidth, Camera.main.pixelHeight / 2f);
+		edges.bottom = new Vector2(Camera.main.pixelWidth / 2f, 0f);
+		edges.left = new Vector2(0f, Camera.main.pixelHeight / 2f);
 	}
 
 	private void Update()
@@ -195,11 +195,11 @@ public class CamController : MonoBehaviour
 			}
 			else
 			{
-				float num = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
+				float touchDist = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
 				// Fingers moving apart give a negative delta, which narrows the field of view and
 				// zooms in.
-				CameraZoom(touchDistCache - num);
-				touchDistCache = num;
+				CameraZoom(touchDistCache - touchDist);
+				touchDistCache = touchDist;
 			}
 		}
 		if (Input.touchCount != 2)
@@ -236,22 +236,22 @@ public class CamController : MonoBehaviour
 	private void CameraZoom(float delta)
 	{
 		// Example: zoomSence 10, fixedDeltaTime 0.02, delta 5 widens the field by 1 degree.
-		float num = Camera.main.fieldOfView + delta * Time.fixedDeltaTime * zoomSence;
-		if (num > maxField)
+		float newField = Camera.main.fieldOfView + delta * Time.fixedDeltaTime * zoomSence;
+		if (newField > maxField)
 		{
-			num = maxField;
+			newField = maxField;
 		}
-		if (num < minField)
+		if (newField < minField)
 		{
-			num = minField;
+			newField = minField;
 		}
 		// On zoom-out, a camera at or past the pan range for the new field snaps back to its
 		// default position.
-		if (delta > 0f && (Mathf.Abs(Camera.main.gameObject.transform.position.x - camDefaultPos.x) >= (maxField - num) / 2f || Mathf.Abs(Camera.main.gameObject.transform.position.z - camDefaultPos.z) >= (maxField - num) / 2f / Camera.main.aspect))
+		if (delta > 0f && (Mathf.Abs(Camera.main.gameObject.transform.position.x - camDefaultPos.x) >= (maxField - newField) / 2f || Mathf.Abs(Camera.main.gameObject.transform.position.z - camDefaultPos.z) >= (maxField - newField) / 2f / Camera.main.aspect))
 		{
 			Camera.main.transform.position = camDefaultPos;
 		}
-		Camera.main.fieldOfView = num;
+		Camera.main.fieldOfView = newField;
 		cameraZoomed = true;
 	}
 

@@ -155,10 +155,9 @@ public class FXController : MonoBehaviour
 	{
 		if (fxList.Length > 0)
 		{
-			FXSet[] array = fxList;
-			foreach (FXSet fXSet in array)
+			foreach (FXSet fxSet in fxList)
 			{
-				if (fXSet.ev == ev)
+				if (fxSet.ev == ev)
 				{
 					return true;
 				}
@@ -170,10 +169,10 @@ public class FXController : MonoBehaviour
 	public int GetPlayedCount(FXEvents ev)
 	{
 		int result = 0;
-		FXSet fXByEvent = GetFXByEvent(ev);
-		if (fXByEvent != null)
+		FXSet fxSet = GetFXByEvent(ev);
+		if (fxSet != null)
 		{
-			result = fXByEvent.playedCount;
+			result = fxSet.playedCount;
 		}
 		return result;
 	}
@@ -189,12 +188,11 @@ public class FXController : MonoBehaviour
 
 	private FXSet GetFXByEvent(FXEvents ev)
 	{
-		FXSet[] array = fxList;
-		foreach (FXSet fXSet in array)
+		foreach (FXSet fxSet in fxList)
 		{
-			if (fXSet.ev == ev)
+			if (fxSet.ev == ev)
 			{
-				return fXSet;
+				return fxSet;
 			}
 		}
 		return null;
@@ -265,10 +263,9 @@ public class FXController : MonoBehaviour
 		playing = null;
 		lastPlayed = null;
 		_queue.Clear();
-		FXSet[] array = fxList;
-		foreach (FXSet fXSet in array)
+		foreach (FXSet fxSet in fxList)
 		{
-			fXSet.playedCount = 0;
+			fxSet.playedCount = 0;
 		}
 	}
 
@@ -283,10 +280,10 @@ public class FXController : MonoBehaviour
 		}
 		for (int i = 0; i < fx.transform.childCount; i++)
 		{
-			ParticleSystem component = fx.transform.GetChild(i).GetComponent<ParticleSystem>();
-			if (component != null)
+			ParticleSystem childFx = fx.transform.GetChild(i).GetComponent<ParticleSystem>();
+			if (childFx != null)
 			{
-				SetPlayOnAwake(component, val);
+				SetPlayOnAwake(childFx, val);
 			}
 		}
 	}
@@ -310,20 +307,18 @@ public class FXController : MonoBehaviour
 		// active and are started by Play.
 		if (useSetActive)
 		{
-			FXSet[] array = fxList;
-			foreach (FXSet fXSet in array)
+			foreach (FXSet fxSet in fxList)
 			{
-				SetPlayOnAwake(fXSet.fx, true);
-				fXSet.fx.gameObject.SetActive(false);
+				SetPlayOnAwake(fxSet.fx, true);
+				fxSet.fx.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			FXSet[] array2 = fxList;
-			foreach (FXSet fXSet2 in array2)
+			foreach (FXSet fxSet in fxList)
 			{
-				SetPlayOnAwake(fXSet2.fx, false);
-				fXSet2.fx.gameObject.SetActive(true);
+				SetPlayOnAwake(fxSet.fx, false);
+				fxSet.fx.gameObject.SetActive(true);
 			}
 		}
 	}

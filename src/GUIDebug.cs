@@ -8,6 +8,6 @@ public class GUIDebug : MonoBehaviour
 	/// </summary>
 	public void Log(string str)
 	{
-		base.gameObject.GetComponent<Text>().text = str;
+		gameObject.GetComponent<Text>().text = str;
 	}
 }

@@ -49,11 +49,11 @@ public class Pool : MonoBehaviour
 
 	private GameObject CloneSample(GameObject sample)
 	{
-		GameObject gameObject = (GameObject)Object.Instantiate(sample);
+		GameObject clone = (GameObject)Object.Instantiate(sample);
 		// New clones become children of the pool and stay in pull for later reuse.
-		gameObject.transform.parent = base.transform;
-		pull.Add(gameObject);
-		queue.Enqueue(gameObject);
-		return gameObject;
+		clone.transform.parent = transform;
+		pull.Add(clone);
+		queue.Enqueue(clone);
+		return clone;
 	}
 }

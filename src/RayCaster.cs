@@ -124,11 +124,11 @@ public class RayCaster : MonoBehaviour
 		}
 		if (Input.touchCount == 2 && Input.touches[0].phase == TouchPhase.Moved && Input.touches[1].phase == TouchPhase.Moved)
 		{
-			float num = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
-			Debug.Log($"{prevTwoPointsDistance} - {num} = {prevTwoPointsDistance - num}");
+			float twoPointsDistance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
+			Debug.Log($"{prevTwoPointsDistance} - {twoPointsDistance} = {prevTwoPointsDistance - twoPointsDistance}");
 			// Fingers moving apart give a negative delta, which narrows the view and zooms in.
-			CameraZoom(prevTwoPointsDistance - num);
-			prevTwoPointsDistance = num;
+			CameraZoom(prevTwoPointsDistance - twoPointsDistance);
+			prevTwoPointsDistance = twoPointsDistance;
 		}
 	}
 
@@ -150,7 +150,6 @@ public class RayCaster : MonoBehaviour
 
 	private void CameraZoom(float delta)
 	{
-		bool num = true;
 		bool isOrthoGraphic = Camera.main.isOrthoGraphic;
 		if (!isOrthoGraphic)
 		{
@@ -162,7 +161,7 @@ public class RayCaster : MonoBehaviour
 				Camera.main.fieldOfView = fieldOfView;
 			}
 		}
-		else if (isOrthoGraphic == num)
+		else
 		{
 			Debug.Log(true);
 			float orthographicSize = Camera.main.orthographicSize + delta * Time.fixedDeltaTime * zoomSpeed;

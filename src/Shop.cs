@@ -50,7 +50,7 @@ public abstract class Shop : MonoBehaviour
 			// earlier invoices are removed.
 			Invoice invoice = new Invoice(_invoices.Count, shopItem, price, currency, type);
 			_invoices.Add(invoice);
-			player.SendMessage("AcceptInvoice", new Message(base.gameObject, invoice), SendMessageOptions.DontRequireReceiver);
+			player.SendMessage("AcceptInvoice", new Message(gameObject, invoice), SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -76,13 +76,13 @@ public abstract class Shop : MonoBehaviour
 	/// Check the invoice token validity
 	protected bool CheckInvoiceToken(Invoice invoice)
 	{
-		foreach (Invoice invoice2 in _invoices)
+		foreach (Invoice openInvoice in _invoices)
 		{
-			if (invoice2.token == invoice.token)
+			if (openInvoice.token == invoice.token)
 			{
 				// Removal and return happen together, so the enumeration stops before the list
 				// change can break it.
-				_invoices.Remove(invoice2);
+				_invoices.Remove(openInvoice);
 				return true;
 			}
 		}

@@ -51,9 +51,9 @@ public class ShopButton : Shop
 	{
 		base.Awake();
 		shopItem = good.GetComponent<ShopItem>();
-		thisButton = base.gameObject.GetComponent<Button>();
-		thisEventTrigger = base.gameObject.GetComponent<EventTrigger>();
-		thisImage = base.gameObject.GetComponent<Image>();
+		thisButton = gameObject.GetComponent<Button>();
+		thisEventTrigger = gameObject.GetComponent<EventTrigger>();
+		thisImage = gameObject.GetComponent<Image>();
 		// Needs a Player component on the buyer object; DrawFace reads balances from it.
 		playerSrc = player.GetComponent<Player>();
 	}
@@ -61,11 +61,10 @@ public class ShopButton : Shop
 	/// Refresh button's display
 	protected virtual void DrawFace()
 	{
-		Text[] array = texts;
-		foreach (Text text in array)
+		foreach (Text text in texts)
 		{
 			// Null entries in texts are skipped.
-			if ((bool)text)
+			if (text)
 			{
 				// Example: with price 12.345 and roundPriceDisplay 1 the text reads "12.3".
 				text.text = Math.Round(shopItem.actualPrice.value, roundPriceDisplay).ToString();
@@ -86,8 +85,7 @@ public class ShopButton : Shop
 			thisButton.image.color = thisButton.colors.disabledColor;
 			if (extraButtons.Length > 0)
 			{
-				Button[] array2 = extraButtons;
-				foreach (Button button in array2)
+				foreach (Button button in extraButtons)
 				{
 					button.image.color = thisButton.colors.disabledColor;
 				}
@@ -97,10 +95,9 @@ public class ShopButton : Shop
 		thisButton.image.color = thisButton.colors.normalColor;
 		if (extraButtons.Length > 0)
 		{
-			Button[] array2 = extraButtons;
-			foreach (Button button2 in array2)
+			foreach (Button button in extraButtons)
 			{
-				button2.image.color = thisButton.colors.normalColor;
+				button.image.color = thisButton.colors.normalColor;
 			}
 		}
 	}
@@ -130,7 +127,7 @@ public class ShopButton : Shop
 	{
 		thisButton.interactable = false;
 		thisEventTrigger.enabled = false;
-		if ((bool)lockedSprite)
+		if (lockedSprite)
 		{
 			thisImage.overrideSprite = lockedSprite;
 		}
@@ -151,18 +148,18 @@ public class ShopButton : Shop
 		// name, not _buyCount.
 		if (buyLimit > 0)
 		{
-			int num = 0;
+			int towerCount = 0;
 			GameObject[] towers = TowersStore.Towers.ToArray();
-			foreach (GameObject gameObject in towers)
+			foreach (GameObject tower in towers)
 			{
-				if (gameObject.name.Replace("(Clone)", string.Empty) == good.name)
+				if (tower.name.Replace("(Clone)", string.Empty) == good.name)
 				{
-					num++;
+					towerCount++;
 				}
 			}
 			// Only an exact match blocks purchase; a count already above the limit still allows
 			// buying.
-			if (num == buyLimit)
+			if (towerCount == buyLimit)
 			{
 				return false;
 			}
