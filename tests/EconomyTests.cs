@@ -134,7 +134,7 @@ public class EconomyTests : GameTest
 
         Assert.Equal(1090f, Experience);
         Assert.Equal(1005f, Player.GetBalance(Currency.Nanometal));
-        Assert.Equal(110.25f, balance.PoverUp(100, 12, 5), 3);
+        Assert.Equal(110.25f, balance.PowerUp(100, 12, 5), 3);
         Assert.Equal(6f, balance.PowerCreep(3, 2, 1));
     }
 }

@@ -28,9 +28,9 @@ namespace Assets.Source.Scripts.Balance
 			return speed * slowdown * hp;
 		}
 
-		private float PowerTower(float damage, float speedAttack, float attachArea)
+		private float PowerTower(float damage, float speedAttack, float attackArea)
 		{
-			return damage * speedAttack * attachArea;
+			return damage * speedAttack * attackArea;
         }
 
 		private float ExperienceForCreep(float powerCreep, float creepFactor)
@@ -68,7 +68,7 @@ namespace Assets.Source.Scripts.Balance
 			float BesCreepPower = 0;
 			float FatmanCreepPower = 0;
 			float HarpyCreepPower = 0;
-			float BossCreepPowe = 0;
+			float BossCreepPower = 0;
 
 			int GunTowerCount = 0;
 			int GrenadeTowerCount = 0;
@@ -80,7 +80,7 @@ namespace Assets.Source.Scripts.Balance
 			int StructureCount = 0;
 
 			float GunTowerPower = 0;
-			float GrenadeTowe = 0;
+			float GrenadeTowerPower = 0;
 			float OilTowerPower = 0;
 			float PortalTowerPower = 0;
 			float PVOTowerPower = 0;
@@ -91,7 +91,7 @@ namespace Assets.Source.Scripts.Balance
             foreach (GameObject item in creeps)
             {
                 // Slowdown is fixed at 1, so only scaled health and move speed count.
-                float tempPowerCreep = PowerCreep(PoverUp(item.GetComponent<BaseMonster>().health,
+                float tempPowerCreep = PowerCreep(PowerUp(item.GetComponent<BaseMonster>().health,
                                                   PlayerPrefs.GetInt("WaveNumber"), UpHpCreepEveryWave),
                                                   item.GetComponent<BaseMonster>().moveSpeed, 1);
 				totalPowerOfTheWave = totalPowerOfTheWave + tempPowerCreep;
@@ -135,9 +135,9 @@ namespace Assets.Source.Scripts.Balance
 					case "Boss":
 						{
 							BossCreepCount += 1;
-							if (BossCreepPowe == 0)
+							if (BossCreepPower == 0)
 							{
-								BossCreepPowe = tempPowerCreep;
+								BossCreepPower = tempPowerCreep;
 							}
 							break;
 					}
@@ -183,9 +183,9 @@ namespace Assets.Source.Scripts.Balance
 					case "GrenadeTower(Clone)":
 						{
 							GrenadeTowerCount += 1;
-							if(GrenadeTowe == 0)
+							if(GrenadeTowerPower == 0)
 							{
-								GrenadeTowe = tempTowerPower;
+								GrenadeTowerPower = tempTowerPower;
 							}
 							break;
 						}
@@ -284,12 +284,12 @@ namespace Assets.Source.Scripts.Balance
 		}
 
 		/// <summary>
-		/// Compounds _powerProcUp percent per wave, counted from wave 10. With startVal 100, wave
+		/// Compounds percentUp percent per wave, counted from wave 10. With startVal 100, wave
 		/// 12 and 5 the result is 100 * 1.05^2 = 110.25. Waves below 10 shrink the value.
 		/// </summary>
-		public float PoverUp(float startVal, int wave, float _powerProcUp)
+		public float PowerUp(float startVal, int wave, float percentUp)
 		{
-			return startVal * Mathf.Pow(1f + _powerProcUp / 100f, wave - 10);
+			return startVal * Mathf.Pow(1f + percentUp / 100f, wave - 10);
 		}
 
 
