@@ -172,7 +172,7 @@ public class BaseMonster : Unit {
 		if (_slowpoke == false) {
 			_slowpokeEndTime = Time.time + exposure.time;
 			_normalSpeed = moveSpeed;
-			moveSpeed -= ( (float)exposure.exposure * 0.01f ) * moveSpeed;
+			moveSpeed -= ( exposure.exposure * 0.01f ) * moveSpeed;
 			_slowpoke = true;
 		}
 	}

@@ -176,7 +176,7 @@ public class BuyAndPlaceButton: ShopButton
         Position2 position = PositionTools.WorldToPosition(pos);
         // Only cells with 0 < X < 15 and 0 <= Y < 9 move the copy; outside them the last valid
         // cell of this drag is returned unchanged, or null before there is one.
-        if (position.X < 15 && position.Y < 9 && position.Y >= 0 && position.X > 0)
+        if (position.X < Const.Length && position.Y < Const.Width && position.Y >= 0 && position.X > 0)
         {
             positionGO = position;
             go.transform.position = PositionTools.PositionToWorld(position, 0.0f);

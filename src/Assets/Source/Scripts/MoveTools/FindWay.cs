@@ -53,7 +53,7 @@ namespace Assets.Source.Scripts.MoveTools
             _flStopFind = false;
             return _wayList;
         }
-        private void AnalizeCell(Field current, int price, int xPos, int yPos)
+        private void AnalyzeCell(Field current, int price, int xPos, int yPos)
         {
             var positionStr = xPos + "_" + yPos;
             if(_closeField.ContainsKey(positionStr))
@@ -71,7 +71,7 @@ namespace Assets.Source.Scripts.MoveTools
                     {
                         _openField[positionStr].Parent = current;
                         _openField[positionStr].G = current.G + price;
-                        var f = _openField[positionStr].G + Monhatton(_openField[positionStr].Pos, _to);
+                        var f = _openField[positionStr].G + Manhattan(_openField[positionStr].Pos, _to);
                         _openField[positionStr].F = f;
                     }
 
@@ -80,7 +80,7 @@ namespace Assets.Source.Scripts.MoveTools
                 {
                     var field = new Field(new Position2(xPos, yPos));
                     field.G = current.G + price;
-                    field.H = Monhatton(field.Pos, _to);
+                    field.H = Manhattan(field.Pos, _to);
                     field.F = field.G + field.H;
                     field.Parent = current;
                     _openField.Add(positionStr, field);
@@ -97,13 +97,13 @@ namespace Assets.Source.Scripts.MoveTools
         {
 
             if (current.Pos.X < 14)
-                AnalizeCell(current, 9, current.Pos.X + 1, current.Pos.Y);
+                AnalyzeCell(current, 9, current.Pos.X + 1, current.Pos.Y);
             if (current.Pos.X > 0)
-                AnalizeCell(current, 10, current.Pos.X - 1, current.Pos.Y);
+                AnalyzeCell(current, 10, current.Pos.X - 1, current.Pos.Y);
             if (current.Pos.Y > 0)
-                AnalizeCell(current, 10, current.Pos.X, current.Pos.Y - 1);
+                AnalyzeCell(current, 10, current.Pos.X, current.Pos.Y - 1);
             if (current.Pos.Y < 8)
-                AnalizeCell(current, 10, current.Pos.X, current.Pos.Y + 1);
+                AnalyzeCell(current, 10, current.Pos.X, current.Pos.Y + 1);
 
             // Current is closed before the next pick so it cannot be chosen again. Each pick
             // recurses once, so the depth grows with the cells expanded, up to 135 on a 15x9
@@ -125,7 +125,7 @@ namespace Assets.Source.Scripts.MoveTools
 
         }
 
-        private int Monhatton(Position2 from, Position2 to)
+        private int Manhattan(Position2 from, Position2 to)
         {
             // Manhattan distance scaled to the step cost of 10. Example: (2,3) to (14,4) gives (12
             // + 1) * 10 = 130.

@@ -95,9 +95,9 @@ namespace Assets.Source.Scripts.SocialsTools
             var caption = "SampleStudio";
             // Text entry 0 is the plain share message.
             var description = GetVocString(0);
-            var rediretUri = "https://play.google.com/store/apps/details?id=com.samplestudio.endless.td";
+            var redirectUri = "https://play.google.com/store/apps/details?id=com.samplestudio.endless.td";
 
-            FacebookShare(link, pictureLink, name, caption, description, rediretUri);
+            FacebookShare(link, pictureLink, name, caption, description, redirectUri);
         }
 
         public void TwShareGameLink()
