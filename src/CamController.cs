@@ -156,6 +156,8 @@ public class CamController : MonoBehaviour
 				{
 					allowMoveCam = true;
 				}
+				// A touch that begins on its own is no longer part of an earlier zoom.
+				cameraZoomed = false;
 			}
 			if (Input.touches[0].phase == TouchPhase.Ended)
 			{

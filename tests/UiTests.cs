@@ -150,6 +150,20 @@ public class UiTests : GameTest
         Frames(1);
         Assert.False(panel.activeSelf);
 
+        // Both fingers of a pinch lift in one frame; a new single touch is a tap again.
+        HostInput.Touches(Finger(0, 500), Finger(1, 700));
+        Frames(1);
+        HostInput.Touches(Finger(0, 505), Finger(1, 695));
+        Frames(1);
+        HostInput.Touches(Finger(0, 505, TouchPhase.Ended), Finger(1, 695, TouchPhase.Ended));
+        Frames(1);
+        HostInput.Touches(new Touch { fingerId = 2, position = ScreenOf(6, 2), phase = TouchPhase.Began });
+        Frames(1);
+        HostInput.Touches(new Touch { fingerId = 2, position = ScreenOf(6, 2), phase = TouchPhase.Ended });
+        Frames(1);
+        Assert.True(panel.activeSelf);
+        tower.transform.Find("Menu").GetComponent<ShowHide>().Hide();
+
         HostInput.Scroll(5);
         Frames(1);
         Assert.Equal((60f, start), (camera.fieldOfView, camera.transform.position));
@@ -181,7 +195,7 @@ public class UiTests : GameTest
         Assert.True(menu.target.activeSelf);
     }
 
-    static Touch Finger(int id, float x) => new Touch { fingerId = id, position = new Vector2(x, 300), phase = TouchPhase.Moved };
+    static Touch Finger(int id, float x, TouchPhase phase = TouchPhase.Moved) => new Touch { fingerId = id, position = new Vector2(x, 300), phase = phase };
 
     [Fact]
     public void TheTutorialQueuesItsDialogsAndArrowsThroughTaps()
